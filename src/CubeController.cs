@@ -124,8 +124,8 @@ public class CubeController : MonoBehaviour
             isRotatingBack = true;
             StopAllCoroutines();
             cubeMoveTween.Kill();
-            // The duration here is rotationStartTime minus now, a negative value.
-            cubeMoveTween = pivot.transform.DORotate(startRotation, rotationStartTime - Time.time).SetEase(Ease.InCubic).OnComplete(() =>
+            // The roll back takes as long as the roll has run.
+            cubeMoveTween = pivot.transform.DORotate(startRotation, Time.time - rotationStartTime).SetEase(Ease.InCubic).OnComplete(() =>
             {
                 transform.SetParent(null);
                 pivot.rotation = Quaternion.identity;

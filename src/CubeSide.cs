@@ -10,10 +10,10 @@ public class CubeSide : MonoBehaviour {
 	Color mStartColor;
 	public AudioClip colorPick;
 
-	// Use this for initialization
-	void Start () {
-		// The colour at start is what ColorTaker tiles and Reset restore, so it must be read
-		// before any tile has recoloured the face.
+	void OnEnable () {
+		// The colour on enabling is what ColorTaker tiles and Reset restore. It is read after
+		// ChangeColorAccordingToOptions, added before this component, has put the settings colour
+		// on the face, and before any tile has recoloured it.
 		mStartColor = GetComponent<Renderer>().material.color;
 	}
 	
@@ -354,8 +354,8 @@ public class CubeSide : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Restores both direction and colour. This relies on Start having already stored the starting
-	/// colour.
+	/// Restores both direction and colour. This relies on OnEnable having already stored the
+	/// starting colour.
 	/// </summary>
 	public void Reset(FaceDirection myDirection)
 	{

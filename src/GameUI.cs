@@ -212,8 +212,8 @@ public class GameUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stores the level so RateLater can record it. Every branch clears showRateUs and hides the
-    /// prompt before the star rating starts.
+    /// Stores the level so RateLater can record it. On levels 10, 20 ... 70, until the player has
+    /// rated or skipped the question up to that level, the prompt shows before the star rating.
     /// </summary>
     public void ShowLevelCompleteStats(int stars, int levelNumber) {
         mLevelNumber = levelNumber;
@@ -221,8 +221,8 @@ public class GameUI : MonoBehaviour {
         if (LevelSaveData.GetInstance().GetHasRated() == 0) {
             if (levelNumber == 10 || levelNumber == 20 || levelNumber == 30 || levelNumber == 40 || levelNumber == 50 || levelNumber == 60 || levelNumber == 70) {
                 if (LevelSaveData.GetInstance().GetSkipRateQuestionOn() < levelNumber) {
-                    showRateUs = false;
-                    rateUs.SetActive(false);
+                    showRateUs = true;
+                    rateUs.SetActive(true);
                     StartCoroutine(waitForRateUs(stars, levelNumber));
                     return;
                 }
@@ -307,6 +307,7 @@ public class GameUI : MonoBehaviour {
     }
 
     public void OnContinue() {
+        StartCoroutine(continueAnimation());
     }
 
     IEnumerator continueAnimation() {

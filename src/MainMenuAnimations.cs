@@ -98,10 +98,16 @@ public class MainMenuAnimations : MonoBehaviour {
 
 	public void ShowInfo()
 	{
+		playButton.enabled = false;
+		mainMenuPageControl.Set(false);
+		mainMenuAnimator.SetTrigger("ShowInfo");
 	}
 
 	public void ShowSettings()
 	{
+		playButton.enabled = false;
+		mainMenuPageControl.Set(false);
+		mainMenuAnimator.SetTrigger("ShowSettings");
 	}
 
 	public void ShowLevelSelection(int currentWorld, int score, int totalStarsPossible)

@@ -22,9 +22,8 @@ public class RotatingPlatform : IDynamicPlatform {
 		Moving = true;
 		Vector3 finalRot;
 		if (atOrigin==true) {
-			// Uses quaternion components as if they were Euler angles.
-			initRot = new Vector3(transform.rotation.x, transform.rotation.y, transform.rotation.z);
-			finalRot = new Vector3(transform.rotation.x, transform.rotation.y+rotationAngle, transform.rotation.z); 
+			initRot = transform.eulerAngles;
+			finalRot = new Vector3(initRot.x, initRot.y+rotationAngle, initRot.z);
 		}
 		else {
 			finalRot = initRot;
