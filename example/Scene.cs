@@ -47,7 +47,7 @@ public partial class Scene
 
 	readonly List<GameObject> objects = new List<GameObject>();
 
-	/// <summary>Unloads any scene, loads the saved preferences and builds and activates the game's scene.</summary>
+	/// <summary>Unloads any scene, loads the saved preferences, builds and activates the game's scene and runs its first frame.</summary>
 	public static Scene Build(bool portrait, string prefsFile)
 	{
 		Engine.Reset();
@@ -55,6 +55,7 @@ public partial class Scene
 		Engine.SetScreen(portrait ? 1080 : 1920, portrait ? 1920 : 1080);
 		var scene = new Scene();
 		scene.Make();
+		Engine.Frame();
 		return scene;
 	}
 

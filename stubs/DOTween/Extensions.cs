@@ -84,63 +84,45 @@ namespace DG.Tweening
 		}
 	}
 
-	// Settings; each returns the tween itself and does nothing on a null one.
+	// Settings; each returns the tween itself.
 	public static class TweenSettingsExtensions
 	{
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween
 		{
-			if (t != null)
-			{
-				t.ease = ease;
-			}
+			t.ease = ease;
 			return t;
 		}
 
 		// loops -1: for ever.
 		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
 		{
-			if (t != null)
-			{
-				t.loops = loops;
-				t.loopType = loopType;
-			}
+			t.loops = loops;
+			t.loopType = loopType;
 			return t;
 		}
 
 		public static T SetDelay<T>(this T t, float delay) where T : Tween
 		{
-			if (t != null)
-			{
-				t.delay = delay;
-			}
+			t.delay = delay;
 			return t;
 		}
 
 		// The end value becomes start value plus the given end value.
 		public static T SetRelative<T>(this T t) where T : Tween
 		{
-			if (t != null)
-			{
-				t.relative = true;
-			}
+			t.relative = true;
 			return t;
 		}
 
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
-			if (t != null)
-			{
-				t.onComplete = action;
-			}
+			t.onComplete = action;
 			return t;
 		}
 
 		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
 		{
-			if (t != null)
-			{
-				t.onUpdate = action;
-			}
+			t.onUpdate = action;
 			return t;
 		}
 	}
@@ -167,7 +149,7 @@ namespace DG.Tweening
 		// Keeps waiting while the tween is neither complete nor killed.
 		public static CustomYieldInstruction WaitForCompletion(this Tween t)
 		{
-			return t == null ? null : new WaitForTween(t);
+			return new WaitForTween(t);
 		}
 
 		sealed class WaitForTween : CustomYieldInstruction

@@ -23,7 +23,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, UpArrow, DownArrow, RightArrow, LeftArrow, A, D, S, W
+		UpArrow, DownArrow, RightArrow, LeftArrow, A, D, S, W
 	}
 
 	/// <summary>The state that the host set, compared with the previous frame's for Down and Up.</summary>
@@ -37,10 +37,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return buttons.Contains(buttonName) && !lastButtons.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return !buttons.Contains(buttonName) && lastButtons.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !lastMouse; }
@@ -119,8 +117,6 @@ namespace UnityEngine
 			values.Clear();
 			Write();
 		}
-
-		public static void Save() { Write(); }
 	}
 
 	public class Material
@@ -138,7 +134,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material mMaterial;
-		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } set { mMaterial = value; } }
+		public Material material { get { return mMaterial ?? (mMaterial = new Material()); } }
 	}
 
 	public class Camera : Behaviour
