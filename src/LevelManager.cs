@@ -11,7 +11,7 @@ public class LevelManager : MonoBehaviour {
 	/// <summary>
 	/// How long the cube takes to drop in at a level's start and to lift away at its end.
 	/// </summary>
-	public float playerMoveDuration = 1.0f;
+	const float playerMoveDuration = 1.0f;
 
 	int currentLevel;
 	static LevelManager mInstance;

@@ -7,16 +7,15 @@ using UnityEngine.UI;
 /// </summary>
 public class LevelUI : MonoBehaviour {
 	public Text levelText;
-	public string label = "Level ";
-	public float fadeDuration = 0.5f;
-	public float holdDuration = 1.0f;
+	const float fadeDuration = 0.5f;
+	const float holdDuration = 1.0f;
 
 	void Start() {
 		setAlpha(0f);
 	}
 
 	public IEnumerator UpdateLevel(int level) {
-		levelText.text = label + level;
+		levelText.text = "Level " + level;
 		for (float t = 0f; t < fadeDuration; t += Time.deltaTime) {
 			setAlpha(t / fadeDuration);
 			yield return null;

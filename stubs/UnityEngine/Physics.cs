@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 
 		internal virtual void Bounds(out Vector3 min, out Vector3 max)
@@ -77,7 +76,7 @@ namespace UnityEngine
 			var found = new List<Collider>();
 			foreach (GameObject go in Engine.ActiveObjects())
 				foreach (Component c in go.components)
-					if (c is Collider col && col.enabled) found.Add(col);
+					if (c is Collider col) found.Add(col);
 			return found;
 		}
 
