@@ -35,10 +35,7 @@ public partial class Scene
 				break;
 			case "key":
 				var key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1]);
-				Engine.SetKey(key, true);
-				Engine.Frame();
-				Engine.SetKey(key, false);
-				Engine.Frame();
+				HoldOneFrame(held => Engine.SetKey(key, held));
 				break;
 			case "swipe":
 				Swipe(w[1], w.Length > 2 && w[2] == "short");
@@ -52,12 +49,14 @@ public partial class Scene
 					Console.WriteLine("Nothing to click: " + w[1]);
 				break;
 			case "hover":
+				var enter = Handler<IPointerEnterHandler>(w[1]);
+				if (enter != null)
+					enter.OnPointerEnter(new PointerEventData());
+				break;
 			case "leave":
-				GameObject hovered = Find(w[1], true);
-				if (hovered != null && w[0] == "hover" && hovered.GetComponent<IPointerEnterHandler>() != null)
-					hovered.GetComponent<IPointerEnterHandler>().OnPointerEnter(new PointerEventData());
-				else if (hovered != null && w[0] == "leave" && hovered.GetComponent<IPointerExitHandler>() != null)
-					hovered.GetComponent<IPointerExitHandler>().OnPointerExit(new PointerEventData());
+				var exit = Handler<IPointerExitHandler>(w[1]);
+				if (exit != null)
+					exit.OnPointerExit(new PointerEventData());
 				break;
 			case "mouse":
 				Engine.SetMouse(Number(w[1]), Number(w[2]));
@@ -70,10 +69,7 @@ public partial class Scene
 				Engine.Frame();
 				break;
 			case "press":
-				Engine.SetButton(w[1], true);
-				Engine.Frame();
-				Engine.SetButton(w[1], false);
-				Engine.Frame();
+				HoldOneFrame(held => Engine.SetButton(w[1], held));
 				break;
 			case "show":
 				if (w.Length > 1)
@@ -97,6 +93,22 @@ public partial class Scene
 		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
+	/// <summary>A key or button held for one frame, then released for one.</summary>
+	static void HoldOneFrame(Action<bool> set)
+	{
+		set(true);
+		Engine.Frame();
+		set(false);
+		Engine.Frame();
+	}
+
+	/// <summary>The pointer handler on the active object of that name, if any.</summary>
+	T Handler<T>(string name)
+	{
+		GameObject go = Find(name, true);
+		return go == null ? default(T) : go.GetComponent<T>();
+	}
+
 	/// <summary>A drag from the screen's centre: long, or short and released at once.</summary>
 	void Swipe(string direction, bool isShort)
 	{
@@ -118,11 +130,12 @@ public partial class Scene
 	{
 		GameObject found = null;
 		foreach (GameObject go in objects)
-			if (go.name == name && (go.activeInHierarchy || found == null && !activeOnly))
+			if (go.name == name)
 			{
 				if (go.activeInHierarchy)
 					return go;
-				found = go;
+				if (found == null && !activeOnly)
+					found = go;
 			}
 		return found;
 	}

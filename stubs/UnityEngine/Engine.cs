@@ -12,7 +12,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<Transform> roots = new List<Transform>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		static int frameCount;
+		internal static int frameCount;
 
 		/// <summary>Set once the game has called Application.Quit.</summary>
 		public static bool quit { get; internal set; }
@@ -43,10 +43,7 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.time = (float)(frameCount * (double)Time.deltaTime);
-			var behaviours = new List<MonoBehaviour>();
-			foreach (GameObject go in ActiveObjects())
-				foreach (Component c in go.components)
-					if (c is MonoBehaviour mb) behaviours.Add(mb);
+			List<MonoBehaviour> behaviours = Components<MonoBehaviour>();
 			foreach (MonoBehaviour mb in behaviours)
 				if (!mb.started && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy)
 				{
@@ -56,7 +53,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in behaviours)
 				if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) mb.Send("Update");
 			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && c.Ready(frameCount)) c.Step();
+				if (!c.done && c.Ready()) c.Step();
 			coroutines.RemoveAll(c => c.done);
 			Physics.Triggers();
 			Input.EndFrame();
@@ -86,8 +83,6 @@ namespace UnityEngine
 
 		/// <summary>PlayerPrefs are read from and written to this file; null keeps them in memory.</summary>
 		public static void UsePrefsFile(string path) { PlayerPrefs.Open(path); }
-
-		internal static int CurrentFrame() { return frameCount; }
 
 		/// <summary>Awake and OnEnable, object by object in hierarchy order, or OnDisable, as the object's state changed.</summary>
 		internal static void ActiveChanged(GameObject go, bool wasActive)
@@ -127,6 +122,16 @@ namespace UnityEngine
 				foreach (Transform root in roots.ToArray()) Collect(root, found, true);
 			}
 			else if (from.gameObject.activeInHierarchy) Collect(from, found, true);
+			return found;
+		}
+
+		/// <summary>The components of type T on objects active in the hierarchy, in hierarchy order.</summary>
+		internal static List<T> Components<T>(Transform from = null)
+		{
+			var found = new List<T>();
+			foreach (GameObject go in ActiveObjects(from))
+				foreach (Component c in go.components)
+					if (c is T t) found.Add(t);
 			return found;
 		}
 
@@ -188,9 +193,9 @@ namespace UnityEngine
 			this.routine = routine;
 		}
 
-		internal bool Ready(int frame)
+		internal bool Ready()
 		{
-			if (frame <= yieldFrame) return false;
+			if (Engine.frameCount <= yieldFrame) return false;
 			if (waitingFor is WaitForSeconds) return Time.time >= until - 0.0001f;
 			if (waitingFor is Coroutine c) return c.done;
 			if (waitingFor is CustomYieldInstruction y) return !y.keepWaiting;
@@ -208,7 +213,7 @@ namespace UnityEngine
 				return;
 			}
 			waitingFor = routine.Current;
-			yieldFrame = Engine.CurrentFrame();
+			yieldFrame = Engine.frameCount;
 			if (waitingFor is WaitForSeconds w) until = Time.time + w.seconds;
 		}
 	}

@@ -71,21 +71,12 @@ namespace UnityEngine
 	{
 		internal static readonly List<(Collider, Collider)> contacts = new List<(Collider, Collider)>();
 
-		static List<Collider> ActiveColliders()
-		{
-			var found = new List<Collider>();
-			foreach (GameObject go in Engine.ActiveObjects())
-				foreach (Component c in go.components)
-					if (c is Collider col) found.Add(col);
-			return found;
-		}
-
 		/// <summary>The nearest non-trigger collider within maxDistance; a box that holds the origin is skipped.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
 			bool found = false;
-			foreach (Collider col in ActiveColliders())
+			foreach (Collider col in Engine.Components<Collider>())
 			{
 				if (col.isTrigger) continue;
 				col.Bounds(out Vector3 min, out Vector3 max);
@@ -119,7 +110,7 @@ namespace UnityEngine
 		/// <summary>OnTriggerEnter and OnTriggerExit where a trigger and a collider of another body begin or stop to overlap.</summary>
 		internal static void Triggers()
 		{
-			List<Collider> cols = ActiveColliders();
+			List<Collider> cols = Engine.Components<Collider>();
 			var bounds = new List<(Vector3, Vector3)>();
 			var bodies = new List<Rigidbody>();
 			foreach (Collider col in cols)
