@@ -61,6 +61,7 @@ public class MoveButton : MonoBehaviour {
 
 	public void Reset()
 	{
+		StopAllCoroutines();
 		buttonPressed = false;
 		foreach (IDynamicPlatform b in blockPositions)
 		{

@@ -8,6 +8,7 @@ public class MovingPlatform : IDynamicPlatform
 	public float moveSpeed;
 
 	bool atOrigin = true;
+	float originY;
 
 	public override bool isMoving()
 	{
@@ -26,7 +27,10 @@ public class MovingPlatform : IDynamicPlatform
 		// The target is relative to the current position, so each call alternates up and down by
 		// finalPos, e.g. from y 2 with finalPos 3 it goes to 5, then back to 2.
 		if (atOrigin)
+		{
+			originY = transform.position.y;
 			target = transform.position.y + finalPos;
+		}
 		else
 			target = transform.position.y - finalPos;
 
@@ -42,8 +46,9 @@ public class MovingPlatform : IDynamicPlatform
 	{
 		if (!atOrigin)
 		{
-		// Undoes one raise instantly; the running tween is not killed.
-		transform.position = new Vector3(transform.position.x, transform.position.y-finalPos, transform.position.z);
+		// Stops the running tween and snaps back to the height it had before it rose.
+		transform.DOKill();
+		transform.position = new Vector3(transform.position.x, originY, transform.position.z);
 		Moving = false;
 		atOrigin = true;
 		}

@@ -56,6 +56,7 @@ public class PlayerSpawner : MonoBehaviour {
 		player.transform.rotation = Quaternion.identity;
 		player.gameObject.SetActive(true);
 		player.Reset();
+		player.DisableMovement();
 		StartCoroutine(movePlayerDown(spawnPos.y, moveDuration));
 	}
 	IEnumerator movePlayerUp(float moveDuration) {

@@ -38,6 +38,7 @@ public class RotatingPlatform : IDynamicPlatform {
 	public override void Reset() {
 		// Resetting also snaps back mid-rotation, but only if the platform had left its origin.
 		if (atOrigin == false) {
+			transform.DOKill();
 			transform.rotation = Quaternion.Euler(initRot);
 			Moving = false;
 			atOrigin = true;

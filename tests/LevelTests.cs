@@ -65,13 +65,25 @@ public class LevelTests
 			Keys(game, "UpArrow");
 			game.Run("click Reset", "wait 0.6");
 			Assert.Equal(-Screen.height / 15, game.Position("Hud").y, 3);
-			game.Run("wait 1");
+			game.Run("wait 0.25", "key UpArrow", "wait 1");
 			At(game, 0, 1, 0);
 			Assert.Equal(blue, game.FaceColor("Left"));
 			Assert.Equal("0 / 9", game.Text("Steps"));
 			Assert.Equal(-2f, game.Position("MovingPlatform").y, 3);
 			Assert.Equal(90f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
 			Assert.Equal(Screen.height / 15, game.Position("Hud").y, 3);
+
+			// Reset while the switch's platforms move, and a key while the cube drops back in.
+			Keys(game, "UpArrow", "UpArrow");
+			game.Run("wait 0.1", "click Reset", "wait 0.85", "key UpArrow", "wait 2");
+			At(game, 0, 1, 0);
+			Assert.Equal("0 / 9", game.Text("Steps"));
+			Assert.Equal(-2f, game.Position("MovingPlatform").y, 3);
+			Assert.Equal(90f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
+			Keys(game, "UpArrow", "UpArrow");
+			game.Run("wait 2");
+			Assert.Equal(0f, game.Position("MovingPlatform").y, 3);
+			Assert.Equal(180f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
 		}
 	}
 
