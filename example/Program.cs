@@ -102,11 +102,12 @@ public partial class Scene
 		Engine.Frame();
 	}
 
-	/// <summary>The pointer handler on the active object of that name, if any.</summary>
+	/// <summary>The pointer handler on the active object of that name, if any and enabled: the event system skips a disabled behaviour.</summary>
 	T Handler<T>(string name)
 	{
 		GameObject go = Find(name, true);
-		return go == null ? default(T) : go.GetComponent<T>();
+		T handler = go == null ? default(T) : go.GetComponent<T>();
+		return handler is Behaviour behaviour && !behaviour.enabled ? default(T) : handler;
 	}
 
 	/// <summary>A drag from the screen's centre: long, or short and released at once.</summary>
@@ -162,7 +163,8 @@ public partial class Scene
 		}
 		string text = name + ": position " + go.transform.position + ", rotation " + go.transform.eulerAngles + ", scale " + go.transform.localScale + (go.activeInHierarchy ? ", active" : ", inactive");
 		if (go.GetComponent<Renderer>() != null)
-			text += ", colour " + go.GetComponent<Renderer>().material.color;
+			foreach (string property in Engine.Properties(go.GetComponent<Renderer>().material))
+				text += ", " + property;
 		if (go.GetComponent<Graphic>() != null)
 			text += ", colour " + go.GetComponent<Graphic>().color;
 		if (go.GetComponent<Camera>() != null)

@@ -397,7 +397,7 @@ public partial class Scene
 		GameObject go = Obj("Level" + number, page, (number - 1) % 5 * 150 - 300, (number - 1) % 10 / 5 * -150);
 		go.AddComponent<Image>();
 		var button = go.AddComponent<Button>();
-		go.AddComponent<ButtonHoverEffect>();
+		go.AddComponent<ButtonHoverEffect>().defaultSize = new Vector2(1.2f, 1.2f);
 		var levelButton = go.AddComponent<LevelButton>();
 		levelButton.Number = number;
 		levelButton.levelNumer = Txt("Level" + number + "Number", go.transform, 0, 0, "");

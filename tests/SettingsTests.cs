@@ -29,7 +29,9 @@ public class SettingsTests
 			game.Run("click Level4", "wait 2");
 			Assert.False(game.Object("Map4").activeSelf);
 			game.Printed();
-			game.Run("click LevelsBack", "wait 2", "click Levels", "wait 1.2", "press Cancel");
+			game.Run("click LevelsBack", "wait 0.85", "hover Level1", "wait 0.4");
+			Assert.Equal(0.01f, game.Object("Level1").transform.localScale.x, 3);
+			game.Run("wait 0.75", "click Levels", "wait 1.2", "press Cancel");
 			Assert.Equal(2, game.Printed().Split("Animator MainMenu: HideLevelSelection").Length - 1);
 			game.Run("wait 2", "click Levels", "wait 1.2", "click Level2", "wait 2");
 			Assert.True(game.Object("Map2").activeSelf);
@@ -83,9 +85,9 @@ public class SettingsTests
 			Assert.InRange(pointer.mImage.color.a, 0f, 0.5f);
 
 			game.Run("click Levels", "wait 1.2", "hover Level1", "wait 0.4");
-			Assert.Equal(new Vector3(1.2f, 1.2f, 1), game.Object("Level1").transform.localScale);
+			Near(new Vector3(1.44f, 1.44f, 1), game.Object("Level1").transform.localScale);
 			game.Run("leave Level1", "wait 0.4");
-			Assert.Equal(Vector3.one, game.Object("Level1").transform.localScale);
+			Near(new Vector3(1.2f, 1.2f, 1), game.Object("Level1").transform.localScale);
 
 			game.Run("axis ControllerX 0.9", "wait 4");
 			Assert.True(game.Object("ControllerTutorial").activeSelf);

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -83,6 +84,13 @@ namespace UnityEngine
 
 		/// <summary>PlayerPrefs are read from and written to this file; null keeps them in memory.</summary>
 		public static void UsePrefsFile(string path) { PlayerPrefs.Open(path); }
+
+		/// <summary>Each colour, then each number, set on the material, as its name and value.</summary>
+		public static IEnumerable<string> Properties(Material material)
+		{
+			foreach (var pair in material.colors) yield return pair.Key + " " + pair.Value;
+			foreach (var pair in material.floats) yield return pair.Key + " " + pair.Value.ToString("F3", CultureInfo.InvariantCulture);
+		}
 
 		/// <summary>Awake and OnEnable, object by object in hierarchy order, or OnDisable, as the object's state changed.</summary>
 		internal static void ActiveChanged(GameObject go, bool wasActive)

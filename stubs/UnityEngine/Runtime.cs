@@ -121,8 +121,8 @@ namespace UnityEngine
 
 	public class Material
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		internal readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public void SetColor(string name, Color value) { colors[name] = value; }
