@@ -63,6 +63,14 @@ public class CubeController : MonoBehaviour
     {
         hasReachedExit = false;
 
+        // Stops a roll still running, so it neither counts a step nor records a move after the reset.
+        cubeMoveTween.Kill();
+        transform.SetParent(null);
+        pivot.rotation = Quaternion.identity;
+        isRotating = false;
+        isRotatingBack = false;
+        isUndo = false;
+
         // Side order front, back, right, left, up, down must match the order of the six colors in
         // SetColors and Command.
         sides[0].Reset(FaceDirection.front);

@@ -308,6 +308,8 @@ public class PageControls : MonoBehaviour {
 						// Dragging cancels any running page tween so the finger position wins.
 						moveSequence.Kill(false);
 					}
+					// A jump killed here never completes, so JumpTo must not keep waiting for it.
+					isMoving = false;
 		            
 					for (int i=0; i<pages.Length; i++) {
 						pages[i].position = new Vector3(pages[i].position.x + deltaPos, pages[i].position.y, pages[i].position.z);

@@ -84,6 +84,22 @@ public class LevelTests
 			game.Run("wait 2");
 			Assert.Equal(0f, game.Position("MovingPlatform").y, 3);
 			Assert.Equal(180f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
+
+			// Reset during a roll, an undo roll and a short swipe's roll back: none of them counts
+			// after the reset, and the cube rolls and undoes as before.
+			game.Run("key UpArrow", "wait 0.1", "click Reset", "wait 2");
+			At(game, 0, 1, 0);
+			Assert.Equal(0f, game.Object("Cube").transform.eulerAngles.z, 2);
+			Assert.Equal("0 / 9", game.Text("Steps"));
+			game.Run("key UpArrow", "wait 0.5", "click Undo", "wait 0.1", "click Reset", "wait 2");
+			Keys(game, "UpArrow");
+			Assert.Equal("1 / 9", game.Text("Steps"));
+			game.Run("click Reset", "wait 2");
+			game.Run("mouse 960 540 down", "mouse 960 590", "wait 0.2", "mouse 960 590 up", "click Reset", "wait 2");
+			Keys(game, "UpArrow");
+			game.Run("click Undo", "wait 1");
+			At(game, 0, 1, 0);
+			Assert.Equal("0 / 9", game.Text("Steps"));
 		}
 	}
 

@@ -20,7 +20,8 @@ public class SettingsTests
 			Assert.True(game.Object("Level4").GetComponent<LevelButton>().lockIcon.activeSelf);
 			var pages = game.Get<PageControls>("LevelSelection");
 			var background = game.Get<BgColor>("Background");
-			game.Run("mouse 1500 540 down", "mouse 900 540", "mouse 900 540 up", "wait 1.5");
+			// A drag while the dot's jump runs cancels it and still lets the next jump run.
+			game.Run("click Page2", "mouse 1500 540 down", "mouse 900 540", "mouse 900 540 up", "wait 1.5");
 			Assert.Equal(1, pages.GetCurrentSelection());
 			Assert.Equal(Screen.width / 2, game.Position("World2").x, 3);
 			Assert.Equal(background.gradients[1].colorTop, game.Get<Renderer>("Background").material.GetColor("_ColorTop"));
