@@ -149,8 +149,9 @@ public class CubeController : MonoBehaviour
             LevelManager.GetInstance().OnLevelOver(GetComponent<StepsPerLevel>().GetSteps());
         }
 
-        // A pending undo direction overrides swipe input and marks the move as an undo.
-        if (Commands.GetInstance().GetUndoDirecion() != Direction.none)
+        // A pending undo direction overrides swipe input and marks the next move as an undo; a roll
+        // already running finishes as the move it is.
+        if (Commands.GetInstance().GetUndoDirecion() != Direction.none && !isRotating)
         {
             currentDirection = Commands.GetInstance().GetUndoDirecion();
             isUndo = true;

@@ -31,6 +31,8 @@ public class LanguageOptionsUI : MonoBehaviour {
         // isShowingOptions stops a second open from restarting the tween.
         if ( !isShowingOptions ) {
             isShowingOptions = true;
+            // A close still running would deactivate the popup when its shrink completes.
+            optionsBox.DOKill();
             Options.SetActive(true);
             optionsBg.color = new Color(0, 0, 0, 0);
             optionsBox.localScale = new Vector3(0.5f, 0.5f, 0.5f);

@@ -44,9 +44,10 @@ public class MovingPlatform : IDynamicPlatform
 
 	public override void Reset()
 	{
-		if (!atOrigin)
+		if (!atOrigin || Moving)
 		{
-		// Stops the running tween and snaps back to the height it had before it rose.
+		// Stops the running tween, rising or going back down, and snaps back to the height it had
+		// before it rose.
 		transform.DOKill();
 		transform.position = new Vector3(transform.position.x, originY, transform.position.z);
 		Moving = false;

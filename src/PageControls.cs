@@ -51,8 +51,10 @@ public class PageControls : MonoBehaviour {
 	public void Set(bool value) {
 		isOn = value;
 		if (!isOn) {
+			// Switched off, the control goes back to the first page, its dot included.
+			currentSelection = 0;
+			dotSelection.DOMoveX(dots[currentSelection].position.x, 0.2f);
 			for (int i=0; i<pages.Length; i++) {
-				// Lays pages out as if page 0 is selected, but currentSelection is left unchanged.
 				pages[i].position = new Vector3(Screen.width*i + Screen.width/2, pages[i].position.y, pages[i].position.z);
 			}
 			currentState = PageState.Stable;

@@ -46,6 +46,8 @@ public class Portal : MonoBehaviour {
 	IEnumerator portalAnimation(CubeController controller, Portal exitPortal) {
 		Debug.Log("portal animation started");
 		isAnimating = true;
+		// Left by a teleport, as an undo leaves an exit, this portal is an entrance again.
+		isExit = false;
 		//disable controller;
 		controller.DisableMovement();
 		// Marks the destination as exit so arriving there does not immediately send the cube back.
@@ -57,7 +59,7 @@ public class Portal : MonoBehaviour {
 		// Placed 0.5 below the exit so the following 1-unit rise ends 0.5 above it.
 		controller.transform.position = new Vector3(exitPortal.transform.position.x, exitPortal.transform.position.y - 0.5f, exitPortal.transform.position.z);
 		controller.transform.DOScale(scale, 0.5f);
-		AudioSource.PlayClipAtPoint(exitSound, transform.position);
+		AudioSource.PlayClipAtPoint(exitSound, exitPortal.transform.position);
 		yield return controller.transform.DOMoveY(controller.transform.position.y+1f, 0.5f).WaitForCompletion();
 		// Reported only after the cube is fully out, before movement is re-enabled.
 		Commands.GetInstance().PortalActivatedThisTurn(exitPortal);

@@ -36,8 +36,9 @@ public class RotatingPlatform : IDynamicPlatform {
 		return transform.DORotate(finalRot, moveSpeed, RotateMode.Fast).SetEase(Ease.InOutSine).OnComplete(()=>{Moving = false;});
 	}
 	public override void Reset() {
-		// Resetting also snaps back mid-rotation, but only if the platform had left its origin.
-		if (atOrigin == false) {
+		// Resetting also snaps back mid-rotation, turning away or back, but only if the platform had
+		// left its origin.
+		if (atOrigin == false || Moving) {
 			transform.DOKill();
 			transform.rotation = Quaternion.Euler(initRot);
 			Moving = false;

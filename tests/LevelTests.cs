@@ -50,6 +50,17 @@ public class LevelTests
 			game.Run("click Undo", "wait 2");
 			Assert.Contains("Sound: portalEnter", game.Printed());
 			At(game, 6, 1, 0);
+
+			// The portal that the undo left is an entrance again after a reset. A stick held through
+			// the undo's portal rolls once the cube is out, and that roll counts as a move before the
+			// undo's roll follows it.
+			game.Run("click Reset", "wait 2");
+			Keys(game, "UpArrow", "UpArrow");
+			game.Run("wait 2");
+			At(game, 5, 1, 0);
+			game.Run("axis ControllerY -1", "wait 0.5", "click Undo", "wait 1.05", "axis ControllerY 0", "wait 2");
+			At(game, 0, 1, 0);
+			Assert.Equal("2 / 4", game.Text("Steps"));
 		}
 	}
 
@@ -84,6 +95,11 @@ public class LevelTests
 			game.Run("wait 2");
 			Assert.Equal(0f, game.Position("MovingPlatform").y, 3);
 			Assert.Equal(180f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
+			// Reset while the switch, pressed again, sends the platforms back.
+			game.Run("key UpArrow", "wait 0.5", "key DownArrow", "wait 0.6", "click Reset", "wait 0.1");
+			Assert.Equal(-2f, game.Position("MovingPlatform").y, 3);
+			Assert.Equal(90f, game.Object("RotatingPlatform").transform.eulerAngles.y, 2);
+			game.Run("wait 1.9");
 
 			// Reset during a roll, an undo roll and a short swipe's roll back: none of them counts
 			// after the reset, and the cube rolls and undoes as before.

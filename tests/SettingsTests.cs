@@ -30,9 +30,13 @@ public class SettingsTests
 			game.Run("click Level4", "wait 2");
 			Assert.False(game.Object("Map4").activeSelf);
 			game.Printed();
-			game.Run("click LevelsBack", "wait 0.85", "hover Level1", "wait 0.4");
+			// Left on the second page, the selection opens again on the first without sliding.
+			game.Run("click Page2", "wait 0.5", "click LevelsBack", "wait 0.85", "hover Level1", "wait 0.4");
 			Assert.Equal(0.01f, game.Object("Level1").transform.localScale.x, 3);
-			game.Run("wait 0.75", "click Levels", "wait 1.2", "press Cancel");
+			game.Run("wait 0.75", "click Levels", "wait 0.15");
+			Assert.Equal(Screen.width / 2, game.Position("World1").x, 3);
+			Assert.Equal(game.Position("Page1").x, game.Position("PageSelection").x, 3);
+			game.Run("wait 1.05", "press Cancel");
 			Assert.Equal(2, game.Printed().Split("Animator MainMenu: HideLevelSelection").Length - 1);
 			game.Run("wait 2", "click Levels", "wait 1.2", "click Level2", "wait 2");
 			Assert.True(game.Object("Map2").activeSelf);
