@@ -13,6 +13,7 @@ public class StarRating : MonoBehaviour {
 	Animator LevelOverAnimator;
 
 	string originalText;
+	bool restorePending;
 	// Use this for initialization
 	void Start () {
 		LevelOverAnimator = GetComponent<Animator>();
@@ -22,9 +23,11 @@ public class StarRating : MonoBehaviour {
 	void Update () {
 	}
 	public void Show(int stars, int levelNumber) {
-		// Base text is captured on every Show; a second Show before Hide's restore would append
-		// the level number twice.
-		originalText = steps.text;
+		// Base text is captured on each Show, unless Hide's restore is still pending: then it is
+		// still held and the pending restore is dropped.
+		if (!restorePending)
+			originalText = steps.text;
+		restorePending = false;
 		LevelOverAnimator.SetTrigger("Show");
 		steps.text = originalText + " " + levelNumber.ToString();
 		oneStar.SetActive(false);
@@ -34,12 +37,15 @@ public class StarRating : MonoBehaviour {
 	}
 	public void Hide() {
 		LevelOverAnimator.SetTrigger("Hide");
+		restorePending = true;
 		StartCoroutine(changeTextToOriginal());
 	}
 	IEnumerator changeTextToOriginal() {
 		// Waits half a second so the text changes after the hide animation has begun.
 		yield return new WaitForSeconds(0.5f);
-		steps.text = originalText;
+		if (restorePending)
+			steps.text = originalText;
+		restorePending = false;
 	}
 	IEnumerator animateStars(int stars) {
 		// One star is always shown, even when stars is 0 or less; each further star follows 0.5 s
