@@ -479,6 +479,7 @@ public class GameUI : MonoBehaviour {
     }
 
     public void OnChangeWorld() {
+        currentWorld = levelSelectionPages.GetCurrentSelection();
         // The selected page index is used directly as the background index.
         SetBgSprite(levelSelectionPages.GetCurrentSelection());
     }
