@@ -193,8 +193,8 @@ public class CubeController : MonoBehaviour
             Vector3 pivotLocation = transform.position;         //cube position for original offset
             pivotLocation += (pivotDirection * halfSideLength); //+x
             // The pivot sits on the cube's bottom edge in the move direction, half a side out and
-            // 0.5 below center.
-            pivotLocation = new Vector3(pivotLocation.x, transform.position.y - 0.5f, pivotLocation.z);
+            // half a side below center.
+            pivotLocation = new Vector3(pivotLocation.x, transform.position.y - halfSideLength, pivotLocation.z);
 
             pivot.position = pivotLocation;
 
@@ -216,7 +216,7 @@ public class CubeController : MonoBehaviour
 
                 // Climbing pivots on the top edge and turns 180 degrees, landing the cube on top
                 // of the block.
-                pivot.position = new Vector3(pivotLocation.x, transform.position.y + 0.5f, pivotLocation.z);
+                pivot.position = new Vector3(pivotLocation.x, transform.position.y + halfSideLength, pivotLocation.z);
 
                 finalRotation *= 2;
                 oneStep = false;
